@@ -22,9 +22,7 @@ public class LeverKey : Tool
         Vector3 rayOrigin = _interactView.InteractRayOrigin; 
         Vector3 rayDir = _interactView.InteractRayDirection; 
 
-        // The layer mask is passed where Physics.Raycast expects maxDistance, so it acts as a
-        // distance and no layer filter is applied.
-        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, _layerConfig.InteractableLayer))
+        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, Mathf.Infinity, _layerConfig.InteractableLayer))
         {
             if (hit.collider.TryGetComponent<PompMiniGame>(out PompMiniGame pompGame))
             {
@@ -63,7 +61,7 @@ public class Bucket : Tool, IContainerTool
         Vector3 rayOrigin = _interactView.InteractRayOrigin; 
         Vector3 rayDir = _interactView.InteractRayDirection; 
 
-        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, _layerConfig.InteractableLayer))
+        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, Mathf.Infinity, _layerConfig.InteractableLayer))
         {
 
             // The well is only started while the bucket is not full; a full bucket falls through

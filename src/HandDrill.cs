@@ -7,8 +7,7 @@ public class HandDrill : Tool
         Vector3 rayOrigin = _interactView.InteractRayOrigin;
         Vector3 rayDir = _interactView.InteractRayDirection;
 
-        // The mask sits in the maxDistance slot, as in the other tools.
-        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, _layerConfig.InteractableLayer))
+        if (Physics.Raycast(rayOrigin, rayDir, out RaycastHit hit, Mathf.Infinity, _layerConfig.InteractableLayer))
         {
             // A mini-game target takes priority and starts directly, with no OnUse.
             var miniGameTarget = hit.collider.GetComponent<HandDrillMiniGame>();

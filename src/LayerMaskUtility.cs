@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class LayerMaskUtility
 {
-    public static LayerMask GetMask(LayerMask[] layers)
+    public static LayerMask GetMask(params LayerMask[] layers)
     {
         LayerMask mask = 0;
         foreach (LayerMask layer in layers)

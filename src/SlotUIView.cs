@@ -9,10 +9,7 @@ public class SlotUIView : MonoBehaviour
     [SerializeField] private TextMeshProUGUI nameText;
     [SerializeField] private float onShowScaleFactor = 1.1f;
 
-    /// <summary>
-    /// The Vector2 keeps only X and Y, so assigning it back sets Z scale to 0.
-    /// </summary>
-    private Vector2 _defaultScale;
+    private Vector3 _defaultScale;
     
     private void Awake()
     {
