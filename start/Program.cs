@@ -85,7 +85,7 @@ public static class Session
 
     private static void Show(string name)
     {
-        var go = Host.SceneObjects.FirstOrDefault(o => o.name == name);
+        var go = Host.SceneObjects.FirstOrDefault(o => o.name.Replace(" ", "") == name);
         Console.WriteLine(go == null
             ? $"[show] {name} not found"
             : $"[show] {name} active={go.activeSelf} position={go.transform.position} rotation={go.transform.eulerAngles} scale={go.transform.localScale}");
