@@ -12,16 +12,21 @@ public static class Game
     public static string Play(params string[] lines)
     {
         Host.ThrowScriptErrors = true;
-        Graybox.Load();
-        return Run(lines);
+        return Capture(() =>
+        {
+            Graybox.Load();
+            Session.Run(lines);
+        });
     }
 
-    public static string Run(params string[] lines)
+    public static string Run(params string[] lines) => Capture(() => Session.Run(lines));
+
+    public static string Capture(Action run)
     {
         var writer = new StringWriter();
         var console = Console.Out;
         Console.SetOut(writer);
-        try { Session.Run(lines); }
+        try { run(); }
         finally { Console.SetOut(console); }
         return writer.ToString();
     }
