@@ -55,7 +55,7 @@ namespace UnityEngine
         public float mass = 1;
         public Vector3 linearVelocity;
         public Vector3 angularVelocity;
-        internal bool touching;
+        internal HashSet<Collider> contacts = new();
 
         public void AddForce(Vector3 force, ForceMode mode) =>
             linearVelocity += mode == ForceMode.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
@@ -131,8 +131,9 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders();
-            foreach (var body in Host.Find<Rigidbody>(false).Where(b => !b.isKinematic && !b.destroyed))
-                Move(body, colliders, dt);
+            foreach (var body in Host.Find<Rigidbody>(false).Where(b => !b.destroyed))
+                if (body.isKinematic) body.contacts.Clear();
+                else Move(body, colliders, dt);
 
             var bodies = colliders.Where(c => c.GetComponent<Rigidbody>() != null || c is CharacterController).ToList();
             var now = new HashSet<(Collider, Collider)>();
@@ -167,20 +168,18 @@ namespace UnityEngine
             }
             var before = own.Box();
             var after = own.Box(step);
-            var hit = colliders.FirstOrDefault(c => !c.isTrigger && c.gameObject != body.gameObject &&
-                                                    Collider.Overlap(after, c.Box()) && !Collider.Overlap(before, c.Box()));
-            if (hit == null)
+            // The ground is the null contact.
+            var contacts = colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject &&
+                                                Collider.Overlap(after, c.Box()) && !Collider.Overlap(before, c.Box())).ToHashSet();
+            if (contacts.Count == 0)
             {
                 body.transform.position += step;
                 if (after.min.y < 0) body.transform.position += new Vector3(0, -after.min.y, 0);
             }
-            var contact = hit != null || after.min.y < 0;
-            if (contact)
-            {
-                body.linearVelocity = Vector3.zero;
-                if (!body.touching) Collide(body, hit);
-            }
-            body.touching = contact;
+            if (after.min.y < 0) contacts.Add(null);
+            if (contacts.Count > 0) body.linearVelocity = Vector3.zero;
+            foreach (var other in contacts.Where(c => !body.contacts.Contains(c))) Collide(body, other);
+            body.contacts = contacts;
         }
 
         private static void Collide(Rigidbody body, Collider other)
