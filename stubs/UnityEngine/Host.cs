@@ -24,8 +24,6 @@ namespace UnityEngine
             PendingDestroy.Clear();
             Physics.Reset();
             Input.Reset();
-            Time.frameCount = 0;
-            Time.time = 0;
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
             _mouseTarget = null;
@@ -55,8 +53,6 @@ namespace UnityEngine
             foreach (var b in Live()) Send(b, "Update");
             foreach (var obj in PendingDestroy.ToList()) Remove(obj);
             PendingDestroy.Clear();
-            Time.frameCount++;
-            Time.time += Time.deltaTime;
         }
 
         internal static void Register(GameObject go) => Objects.Add(go);

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Alpha1, Alpha2, Alpha3, Alpha4, Mouse0 }
+    public enum KeyCode { Escape, Alpha1, Alpha2, Alpha3, Alpha4, Mouse0 }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Input
     {
@@ -62,7 +62,5 @@ namespace UnityEngine
     {
         public static float deltaTime = 0.02f;
         public static float fixedDeltaTime = 0.02f;
-        public static float time;
-        public static int frameCount;
     }
 }

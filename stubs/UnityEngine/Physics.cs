@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public class Collider : Behaviour
     {
@@ -57,21 +57,17 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         internal HashSet<Collider> contacts = new();
 
-        public void AddForce(Vector3 force, ForceMode mode) =>
-            linearVelocity += mode == ForceMode.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
+        public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += force / mass;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
 
@@ -102,7 +98,7 @@ namespace UnityEngine
                 var (min, max) = collider.Box();
                 if (Enter(origin, direction, min, max) is not float distance || distance > best) continue;
                 best = distance;
-                hitInfo = new RaycastHit { collider = collider, distance = distance, point = origin + direction * distance };
+                hitInfo = new RaycastHit { collider = collider };
             }
             return hitInfo.collider != null;
         }
