@@ -32,6 +32,15 @@ public class EconomyTests
     }
 
     [Fact]
+    public void AToolsClickReachesTheWellThroughAVolumeOnAnotherLayer()
+    {
+        Host.ThrowScriptErrors = true;
+        Capture(() => Graybox.Load(() =>
+            Graybox.Box<BoxCollider>(Graybox.Obj("Zone", new Vector3(6, 1, 1.5f)), new Vector3(1, 2, 0.5f)).isTrigger = true));
+        Assert.EndsWith("[camera] WellCamera\n[cursor] None\n", Run(ToWell.Append("Mouse0").ToArray()));
+    }
+
+    [Fact]
     public void EscapeLeavesTheWellWithoutFilling()
     {
         var output = Play(ToWell.Concat(new[] { "Mouse0", "Escape" }).ToArray());
