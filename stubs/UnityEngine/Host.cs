@@ -63,7 +63,7 @@ namespace UnityEngine
 
         /// <summary>Enabled behaviours on active objects, in the order the objects were made.</summary>
         private static List<Behaviour> Live() => SceneObjects.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<Behaviour>()).Where(b => b.enabled && !b.destroyed).ToList();
+            .SelectMany(o => o.components.OfType<Behaviour>()).Where(b => b.enabled).ToList();
 
         /// <summary>Awakes the components of an object that became active, and of its active children.</summary>
         internal static void Activated(GameObject go)

@@ -67,8 +67,7 @@ namespace UnityEngine
     {
         public int x, y, z;
         public Vector3Int(int x, int y, int z) { this.x = x; this.y = y; this.z = z; }
-        public static float Distance(Vector3Int a, Vector3Int b) =>
-            Vector3.Distance(new Vector3(a.x, a.y, a.z), new Vector3(b.x, b.y, b.z));
+        public static float Distance(Vector3Int a, Vector3Int b) => Vector3.Distance(a, b);
         public static implicit operator Vector3(Vector3Int v) => new(v.x, v.y, v.z);
         public override string ToString() => $"({x}, {y}, {z})";
     }

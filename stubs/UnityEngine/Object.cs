@@ -36,15 +36,12 @@ namespace UnityEngine
             var map = new Dictionary<Object, Object>();
             var copy = Clone(source, map);
             foreach (var (from, to) in map.Where(p => p.Key is Component && p.Key is not Transform))
-                for (var type = from.GetType(); type != typeof(Component); type = type.BaseType)
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public |
-                                                         BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        var value = field.GetValue(from);
-                        field.SetValue(to, value is Object o && map.TryGetValue(o, out var mapped) ? mapped : value);
-                    }
+                foreach (var field in Serializer.Fields((Component)from))
+                {
+                    var value = field.GetValue(from);
+                    field.SetValue(to, value is Object o && map.TryGetValue(o, out var mapped) ? mapped : value);
+                }
             copy.transform.SetParent(parent, false);
-            copy.inScene = true;
             Host.Activated(copy);
             return (T)map[original];
         }
@@ -174,22 +171,29 @@ namespace UnityEngine
     /// null UnityEvent and [Serializable] class fields created.</summary>
     internal static class Serializer
     {
-        public static void Fill(Component component)
+        /// <summary>The instance fields a component's own classes declare, below Component.</summary>
+        public static IEnumerable<FieldInfo> Fields(Component component)
         {
-            for (var type = component.GetType(); type != null && type != typeof(Component); type = type.BaseType)
+            for (var type = component.GetType(); type != typeof(Component); type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public |
                                                      BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (field.GetValue(component) != null) continue;
-                    if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
-                    var fieldType = field.FieldType;
-                    if (fieldType.IsArray)
-                        field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
-                    else if (typeof(Events.UnityEvent).IsAssignableFrom(fieldType) ||
-                             (fieldType.IsClass && fieldType.IsSerializable && fieldType != typeof(string) &&
-                              !typeof(Object).IsAssignableFrom(fieldType) && !typeof(Delegate).IsAssignableFrom(fieldType)))
-                        field.SetValue(component, Activator.CreateInstance(fieldType, true));
-                }
+                    yield return field;
+        }
+
+        public static void Fill(Component component)
+        {
+            foreach (var field in Fields(component))
+            {
+                if (field.GetValue(component) != null) continue;
+                if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
+                var fieldType = field.FieldType;
+                if (fieldType.IsArray)
+                    field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
+                else if (typeof(Events.UnityEvent).IsAssignableFrom(fieldType) ||
+                         (fieldType.IsClass && fieldType.IsSerializable && fieldType != typeof(string) &&
+                          !typeof(Object).IsAssignableFrom(fieldType) && !typeof(Delegate).IsAssignableFrom(fieldType)))
+                    field.SetValue(component, Activator.CreateInstance(fieldType, true));
+            }
         }
     }
 }

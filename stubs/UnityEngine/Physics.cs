@@ -127,7 +127,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             var colliders = Colliders();
-            foreach (var body in Host.Find<Rigidbody>(false).Where(b => !b.destroyed))
+            foreach (var body in Host.Find<Rigidbody>(false))
                 if (body.isKinematic) body.contacts.Clear();
                 else Move(body, colliders, dt);
 
