@@ -40,7 +40,7 @@ public class MiniGame : MonoBehaviour
         _camera.StopAndFreezeCamera(true);
     }
 
-    private void OnStop()
+    public void OnStop()
     {
         _player.StopAndFreezePlayer(false);
         _camera.StopAndFreezeCamera(false);

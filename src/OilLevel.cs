@@ -19,6 +19,7 @@ public class OilLevel : MonoBehaviour, IToolTarget
 
     private void Start()
     {
+        _resourceType = container.ResourceType;
         // Places the surface at the level matching the container's starting fill before the first
         // frame.
         RefreshPosition();
@@ -68,19 +69,19 @@ public class OilLevel : MonoBehaviour, IToolTarget
         if (!tool.TryGetComponent(out ResourceContainer resourceContainer))
             return;
         
-        if (container.ResourceType != _resourceType)
+        if (resourceContainer.ResourceType != _resourceType)
             return;
         
         // Nothing to scoop from an empty pool.
         if (container.Amount == 0)
             return;
 
-        if (resourceContainer.Amount >= container.Capacity)
+        if (resourceContainer.Amount >= resourceContainer.Capacity)
             return;
         
-        // Asks for the tool's whole capacity; whatever the container actually gives up is passed
+        // Asks for the room left in the tool; whatever the container actually gives up is passed
         // on to the tool.
-        var oilAmount = container.TryRemove(resourceContainer.Capacity);
+        var oilAmount = container.TryRemove(resourceContainer.Capacity - resourceContainer.Amount);
         resourceContainer.TryAdd(oilAmount, _resourceType);
     }
 }

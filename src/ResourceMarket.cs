@@ -35,7 +35,7 @@ public class ResourceMarket : IInitializable, IDisposable
 
     private void OnInteract()
     {
-        // Each interact toggles the panel, and the view fires on both press and release.
+        // Each interact press toggles the panel.
         _isOpened = !_isOpened;
         _uiView.CallUI(_isOpened);
     }

@@ -6,7 +6,7 @@ public class ResourceMarketView : MonoBehaviour, IInteractable
 {
     public event Action OnInteractEvent;
     /// <summary>
-    /// Start and stop both raise the same event, so a press and release toggle the market twice.
+    /// Only the press raises the event, so each press toggles the market.
     /// </summary>
     public void OnInteractStart()
     {
@@ -17,6 +17,5 @@ public class ResourceMarketView : MonoBehaviour, IInteractable
 
     public void OnInteractStop()
     {
-        OnInteractEvent?.Invoke();
     }
 }

@@ -22,9 +22,9 @@ public class SpotterView : MonoBehaviour
 
     public void ResetSpotter()
     {
-        // Moves the transform directly; the agent then walks from this new spot to the destination
-        // set after it.
-        transform.position = _startPos;
+        // Warps the agent, which owns the transform's position, so it walks from this new spot to the
+        // destination set after it.
+        agent.Warp(_startPos);
     }
     
     public void SetDestination(Vector3 point)

@@ -13,6 +13,7 @@ public abstract class Tool : MonoBehaviour
     [SerializeField] private float throwForce = 3f;
 
     [SerializeField] protected LayerMask layerMask;
+    private bool _inHands;
     protected abstract bool CanBeUsed(out IToolTarget objOnUse);
 
 
@@ -25,11 +26,11 @@ public abstract class Tool : MonoBehaviour
     }
 
     /// <summary>
-    /// Each held tool or one lying in the scene reacts to a left click in its own Update.
+    /// Only a tool attached to the hands reacts to a left click in its own Update.
     /// </summary>
     protected virtual void Update()
     {
-        if (Input.GetMouseButtonDown(0))
+        if (_inHands && Input.GetMouseButtonDown(0))
             TryUse();
  
 
@@ -58,6 +59,7 @@ public abstract class Tool : MonoBehaviour
         if (rb != null) rb.angularVelocity = Vector3.zero;
         // The collider is off while held so the tool does not block rays or push the player.
         col.enabled = false;
+        _inHands = true;
 
         transform.SetParent(handPoint);
         transform.localPosition = Vector3.zero;
@@ -73,6 +75,7 @@ public abstract class Tool : MonoBehaviour
             rb.AddForce(transform.forward * throwForce, ForceMode.Impulse);
         }
         col.enabled = true;
+        _inHands = false;
         // Unparenting keeps the world position, and rotation is reset after that.
         transform.SetParent(null);
         transform.localRotation = Quaternion.identity;

@@ -56,9 +56,9 @@ public class ControllerTests
         Run("Interact x3");
         Assert.Equal(1, calls);
         Run("", "Interact");
-        Assert.Equal(3, calls);
+        Assert.Equal(2, calls);
         target.transform.position = new Vector3(0, 1, 2);
         Run("", "Interact", "");
-        Assert.Equal(4, calls);
+        Assert.Equal(2, calls);
     }
 }

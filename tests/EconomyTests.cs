@@ -10,7 +10,7 @@ public class EconomyTests
     private static readonly string[] Well = ToWell.Concat(new[]
         { "Mouse0", "", "Mouse0 @960,540", "Mouse0 @960,166 x2", "Mouse0 @960,914 x2", "" }).ToArray();
     private static readonly string[] Store = Well.Concat(new[] { Walk(2), "Mouse0", "" }).ToArray();
-    private static readonly string[] Sell = Store.Concat(new[] { Walk(2), "Interact", "Interact click Sell", "" }).ToArray();
+    private static readonly string[] Sell = Store.Concat(new[] { Walk(2), "Interact", "click Sell", "Interact", "" }).ToArray();
 
     [Fact]
     public void TheWellFillsTheHeldBucketWithOil()
@@ -60,13 +60,13 @@ public class EconomyTests
     }
 
     [Fact]
-    public void TheMarketSellsAllOilAt30WhileInteractIsHeld()
+    public void APressOpensTheMarketWhichSellsAllOilAt30UntilTheNextPress()
     {
-        var output = Play(Store.Concat(new[] { Walk(2), "Interact" }).ToArray());
+        var output = Play(Store.Concat(new[] { Walk(2), "Interact", "" }).ToArray());
         Assert.EndsWith("[panel] MarketPanel shown\n[cursor] None\n", output);
-        Assert.Equal("[text] OilText: 0\n[text] MoneyText: 300\n", Run("Interact click Sell"));
-        Assert.Equal("[panel] MarketPanel hidden\n[cursor] Locked\n", Run(""));
-        Assert.Equal("[click] Sell cannot be clicked\n", Run("click Sell"));
+        Assert.Equal("[text] OilText: 0\n[text] MoneyText: 300\n", Run("click Sell"));
+        Assert.Equal("[panel] MarketPanel hidden\n[cursor] Locked\n", Run("Interact"));
+        Assert.Equal("[click] Sell cannot be clicked\n", Run("", "click Sell"));
     }
 
     [Fact]
@@ -81,14 +81,17 @@ public class EconomyTests
         Assert.Equal(0f, Find("Player").transform.eulerAngles.y);
 
         Assert.Equal("[text] MoneyText: 200\n", Run("Interact click Buy1"));
-        Assert.True(Find("ShopShovel").activeSelf);
+        Assert.Equal("[text] MoneyText: 100\n", Run("Interact click Buy1"));
         Assert.Equal("", Run("Interact click Buy2"));
-        Assert.False(Find("ShopHandDrill").activeSelf);
+        var bought = Host.SceneObjects.Where(o => o.name.StartsWith("Shop") && o.GetComponent<Tool>() != null).ToList();
+        Assert.Equal(new[] { "ShopShovel", "ShopShovel" }, bought.Select(o => o.name));
+        Assert.All(bought, o => Assert.Equal(new Vector3(12, 0.3f, 1.5f), o.transform.position));
 
         Assert.Equal("[panel] ShopPanel hidden\n[cursor] Locked\n", Run("Interact Escape"));
         Run("", "Vertical=1 x5");
         Near(player.z + 1, At("Player").z);
         Assert.Contains("[panel] ShopPanel shown", Run("Vertical=-1 x5", "Interact"));
         Assert.Equal("[panel] ShopPanel hidden\n[cursor] Locked\n", Run(""));
+        Assert.Contains("[text] Slot2Text: ShopShovel\n", Run("MouseY=-34", "Interact", "", "Mouse0", ""));
     }
 }

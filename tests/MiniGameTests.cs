@@ -79,7 +79,7 @@ public class MiniGameTests
     }
 
     [Fact]
-    public void AMiniGameFreezesPlayerAndCameraAndRaisesSuccess()
+    public void AMiniGameFreezesPlayerAndCameraUntilItStopsAndRaisesSuccess()
     {
         MiniGame game = null;
         Capture(() => Graybox.Load(() => game = Graybox.Obj("MiniGame", default).AddComponent<MiniGame>()));
@@ -90,5 +90,8 @@ public class MiniGameTests
         Assert.Equal(3, successes);
         Assert.Equal(Vector3.zero, At("Player"));
         Assert.Equal(Vector3.zero, Find("PlayerCamera").transform.eulerAngles);
+        game.OnStop();
+        Run("Vertical=1 x5");
+        Near(1f, At("Player").z);
     }
 }

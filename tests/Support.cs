@@ -9,12 +9,15 @@ using Xunit;
 /// <summary>Drives the graybox from the start's own lines and reads what it printed.</summary>
 public static class Game
 {
-    public static string Play(params string[] lines)
+    public static string Play(params string[] lines) => Play(null, lines);
+
+    /// <summary>As Play, with extra changing the scene before it loads.</summary>
+    public static string Play(Action extra, params string[] lines)
     {
         Host.ThrowScriptErrors = true;
         return Capture(() =>
         {
-            Graybox.Load();
+            Graybox.Load(extra);
             Session.Run(lines);
         });
     }

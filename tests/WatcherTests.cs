@@ -41,15 +41,24 @@ public class WatcherTests
     [Fact]
     public void AThrownStoneResetsTheWatcherAndIsUsedUp()
     {
-        Play(Walk(-4), "MouseY=-50", "Interact", "Interact MouseY=50", "Interact Vertical=1 x5", "Interact x10");
+        // The watcher's only move point lies straight behind it: it has set off towards it when spotting stops it.
+        Play(() => Get<SpotterView>("Watcher").Set("movePoints", new[] { Find("MovePoint3").transform }),
+            Walk(-4), "MouseY=-50", "Interact", "Interact MouseY=50");
+        var start = At("Watcher");
+        for (var frame = 0; frame < 300 && At("Watcher") == start; frame++) Run("Interact");
+        Run("Interact Vertical=1 x5", "Interact x10");
         Near(1.6f, At("Stone1").y, 0.05f);
         Assert.Same(Find("PlayerCamera").transform, Find("Stone1").transform.parent);
-        var output = Run("Interact Mouse0", "x30");
+        Assert.NotEqual(start, At("Watcher"));
+        var output = Run("Interact Mouse0");
+        for (var frame = 0; frame < 30 && !output.Contains("ResetSpotter"); frame++) output += Run("");
+        Assert.Equal(start, At("Watcher"));
+        output += Run("x30");
         var reset = output.IndexOf("ResetSpotter\n");
         Assert.True(reset > 0);
         Assert.StartsWith("ResetSpotter\nSPOTTING: 0.02\n", output[reset..]);
         Assert.Null(Find("Stone1"));
-        Assert.Equal(new Vector3(-4, 0, 6.5f), At("Watcher"));
+        Assert.Equal(start, At("Watcher"));
     }
 
     [Fact]

@@ -29,6 +29,7 @@ namespace Market
         private PlayerPresenter _player;
         private CameraPresenter _camera;
         private InteractData _interactData;
+        private Zenject.DiContainer _container;
         private bool _opened;
         private bool _loggedSetupError;
 
@@ -50,12 +51,14 @@ namespace Market
             ResourcesPresenter presenter,
             PlayerPresenter player,
             CameraPresenter camera,
-            InteractData interactData)
+            InteractData interactData,
+            Zenject.DiContainer container)
         {
             _presenter = presenter;
             _player = player;
             _camera = camera;
             _interactData = interactData;
+            _container = container;
         }
 
         private void Start()
@@ -267,9 +270,8 @@ namespace Market
             // Spending is a negative add to Money; for example, 250 money minus a price of 100
             // leaves 150.
             _presenter.AddResource(ResourceType.Money, -offer.price);
-            // Buying shows the existing object from ToolPrefab instead of instantiating a copy, so
-            // repeat purchases charge again but show the same object.
-            offer.ToolPrefab.SetActive(true);
+            // Each purchase places a new, injected copy of ToolPrefab at the spawn point.
+            _container.InstantiatePrefab(offer.ToolPrefab, toolSpawnPoint.position, toolSpawnPoint.rotation, null);
         }
     }
 }

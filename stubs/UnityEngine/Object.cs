@@ -30,7 +30,13 @@ namespace UnityEngine
 
         /// <summary>Copies the original's object with its components and children under parent, keeping the
         /// local position, and points references inside the copy at the copied objects.</summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Copy(original, parent, null);
+
+        /// <summary>As above, with the copy placed at position and rotation in the world.</summary>
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            Copy(original, parent, t => (t.position, t.rotation) = (position, rotation));
+
+        private static T Copy<T>(T original, Transform parent, Action<Transform> place) where T : Object
         {
             var source = original is Component c ? c.gameObject : (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
@@ -42,6 +48,7 @@ namespace UnityEngine
                     field.SetValue(to, value is Object o && map.TryGetValue(o, out var mapped) ? mapped : value);
                 }
             copy.transform.SetParent(parent, false);
+            place?.Invoke(copy.transform);
             Host.Activated(copy);
             return (T)map[original];
         }

@@ -35,15 +35,23 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public Vector3 destination;
         public Vector3 velocity { get; private set; }
+        // The agent's own position, which it writes to the transform each frame, as Unity's agent does.
+        private Vector3 _position;
 
-        private void Awake() => destination = transform.position;
+        private void Awake() => destination = _position = transform.position;
+
+        public bool Warp(Vector3 position)
+        {
+            transform.position = _position = position;
+            return true;
+        }
 
         private void Update()
         {
-            var toGo = destination - transform.position;
+            var toGo = destination - _position;
             var step = Math.Min(toGo.magnitude, speed * Time.deltaTime);
             var move = toGo.normalized * step;
-            transform.position += move;
+            transform.position = _position += move;
             velocity = move / Time.deltaTime;
         }
     }

@@ -1,6 +1,6 @@
 // A small working replacement for Zenject, written from the scripts' calls: containers with a parent,
 // Bind / BindInterfacesAndSelfTo with FromInstance, FromComponentInHierarchy and AsSingle, constructor and
-// [Inject] method injection, and the contexts that run installers and drive IInitializable, ITickable,
+// [Inject] method injection, InstantiatePrefab, and the contexts that run installers and drive IInitializable, ITickable,
 // IFixedTickable and IDisposable.
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,7 @@ namespace Zenject
         /// <summary>This container's own binding comes first, then the parent's.</summary>
         public object Resolve(Type type)
         {
+            if (type == typeof(DiContainer)) return this;
             var binding = _bindings.LastOrDefault(b => b.Contracts.Contains(type));
             if (binding != null) return binding.Get();
             return _parent != null ? _parent.Resolve(type) : throw new ZenjectException($"Unable to resolve '{type.Name}'");
@@ -63,6 +64,14 @@ namespace Zenject
             var instance = constructor.Invoke(Arguments(constructor));
             Inject(instance);
             return instance;
+        }
+
+        /// <summary>Copies the prefab at position and rotation, and injects every MonoBehaviour of the copy.</summary>
+        public GameObject InstantiatePrefab(UnityEngine.Object prefab, Vector3 position, Quaternion rotation, Transform parentTransform)
+        {
+            var copy = UnityEngine.Object.Instantiate((GameObject)prefab, position, rotation, parentTransform);
+            foreach (var behaviour in copy.transform.GetComponentsInChildren<MonoBehaviour>(true)) Inject(behaviour);
+            return copy;
         }
 
         /// <summary>Calls every [Inject] method of the object, base classes first.</summary>
