@@ -34,10 +34,9 @@ public class EconomyTests
     [Fact]
     public void AToolsClickReachesTheWellThroughAVolumeOnAnotherLayer()
     {
-        Host.ThrowScriptErrors = true;
-        Capture(() => Graybox.Load(() =>
-            Graybox.Box<BoxCollider>(Graybox.Obj("Zone", new Vector3(6, 1, 1.5f)), new Vector3(1, 2, 0.5f)).isTrigger = true));
-        Assert.EndsWith("[camera] WellCamera\n[cursor] None\n", Run(ToWell.Append("Mouse0").ToArray()));
+        var output = Play(() => Graybox.Box<BoxCollider>(Graybox.Obj("Zone", new Vector3(6, 1, 1.5f)), new Vector3(1, 2, 0.5f)).isTrigger = true,
+            ToWell.Append("Mouse0").ToArray());
+        Assert.EndsWith("[camera] WellCamera\n[cursor] None\n", output);
     }
 
     [Fact]

@@ -82,7 +82,7 @@ public class MiniGameTests
     public void AMiniGameFreezesPlayerAndCameraUntilItStopsAndRaisesSuccess()
     {
         MiniGame game = null;
-        Capture(() => Graybox.Load(() => game = Graybox.Obj("MiniGame", default).AddComponent<MiniGame>()));
+        Play(() => game = Graybox.Obj("MiniGame", default).AddComponent<MiniGame>());
         var successes = 0;
         game.OnMiniGameSuccessEvent += () => successes++;
         game.OnStart();

@@ -1,7 +1,7 @@
 // A small working replacement for Zenject, written from the scripts' calls: containers with a parent,
 // Bind / BindInterfacesAndSelfTo with FromInstance, FromComponentInHierarchy and AsSingle, constructor and
-// [Inject] method injection, InstantiatePrefab, and the contexts that run installers and drive IInitializable, ITickable,
-// IFixedTickable and IDisposable.
+// [Inject] method injection, InstantiatePrefab, and the contexts that run installers and drive IInitializable,
+// ITickable, IFixedTickable and IDisposable.
 using System;
 using System.Collections.Generic;
 using System.Linq;
