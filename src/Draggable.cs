@@ -19,7 +19,7 @@ public class Draggable : MonoBehaviour, Player.IInteractable
     public bool IsFlying => _isFlying;
 
     [Inject]
-    public void Construct(Player.Interaction.InteractPresenter presenter)
+    public void Construct(InteractPresenter presenter)
     {
         _presenter = presenter;
     }

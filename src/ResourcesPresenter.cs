@@ -23,15 +23,11 @@ public class ResourcesPresenter : IInitializable
     /// </summary>
     public void Initialize()
     {
-        var oilUIView = _view.oilUIView;
-        var gasUIView = _view.gasUIView;
-        var moneyUIView = _view.moneyUIView;
-
         uIViews = new()
         {
-            {ResourceType.Oil, oilUIView },
-            {ResourceType.Gas, gasUIView },
-            {ResourceType.Money, moneyUIView},
+            {ResourceType.Oil, _view.oilUIView },
+            {ResourceType.Gas, _view.gasUIView },
+            {ResourceType.Money, _view.moneyUIView},
         };
 
         // Changes made through the service redraw the counter without going through AddResource.
@@ -48,9 +44,9 @@ public class ResourcesPresenter : IInitializable
 
     private void RefreshText(ResourceType resourceType, float amount)
     {
-        _data.Get(resourceType, out float amountDirt);
+        _data.Get(resourceType, out float storedAmount);
         // The cast truncates toward zero, so 75.9 shows as "75".
-        int amountToInt = (int)amountDirt;
+        int amountToInt = (int)storedAmount;
         uIViews[resourceType].RefreshText(amountToInt.ToString());
     }
 
