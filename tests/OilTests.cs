@@ -7,8 +7,6 @@ public class OilTests
 {
     /// <summary>Seeds the stand-in's Random so that GridSystem hides the source at (1, 0, 2): the far end of the
     /// top row in front of x = -4.</summary>
-    private static string PlayWithSourceAtFarEnd(params string[] lines) => PlayWithSourceAtFarEnd(null, lines);
-
     private static string PlayWithSourceAtFarEnd(System.Action extra, params string[] lines)
     {
         var seed = Enumerable.Range(0, 1000).First(s =>

@@ -45,15 +45,14 @@ public class StartTests
     {
         foreach (var script in new[] { "", "Vertical=1 x3\nJump\nMouseX=5 @10,10\nshow Player\nclick Sell\n" })
         {
-            var output = new StringWriter();
-            var (stdin, stdout) = (Console.In, Console.Out);
+            var stdin = Console.In;
             Console.SetIn(new StringReader(script));
-            Console.SetOut(output);
-            try { Program.Main(); }
-            finally { Console.SetIn(stdin); Console.SetOut(stdout); }
-            Assert.DoesNotContain("Error", output.ToString());
-            Assert.Equal(script != "", output.ToString().Contains("[cursor] Locked"));
-            Assert.Equal(script != "", output.ToString().Contains("[show] Player active=True"));
+            string output;
+            try { output = Capture(Program.Main); }
+            finally { Console.SetIn(stdin); }
+            Assert.DoesNotContain("Error", output);
+            Assert.Equal(script != "", output.Contains("[cursor] Locked"));
+            Assert.Equal(script != "", output.Contains("[show] Player active=True"));
         }
     }
 }

@@ -6,8 +6,6 @@ using static Game;
 
 public class WatcherTests
 {
-    private static readonly Vector3[] MovePoints = { new(-8, 0, 6.5f), new(0, 0, 6.5f), new(-4, 0, 9) };
-
     [Fact]
     public void LeftAloneTheWatcherPausesThenWalksToItsMovePoints()
     {
@@ -16,7 +14,7 @@ public class WatcherTests
         var path = Enumerable.Range(0, 600).Select(_ => { Run(""); return At("Watcher"); }).ToList();
         var firstMove = path.FindIndex(p => p != start);
         Assert.InRange(firstMove, 98, 202);
-        Assert.Contains(path.Skip(firstMove), p => MovePoints.Any(m => Vector3.Distance(m, p) < 0.001f));
+        Assert.Contains(path.Skip(firstMove), p => Get<SpotterView>("Watcher").MovePoints.Any(m => Vector3.Distance(m.position, p) < 0.001f));
         Near(3.5f * Time.deltaTime, Vector3.Distance(path[firstMove], start));
     }
 
